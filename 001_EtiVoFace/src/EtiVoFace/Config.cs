@@ -44,7 +44,7 @@ namespace EtiVoFace
 		}
 		public static short EtiVoServerPort
 		{
-			get{ return (short)GetValue("EtiVoServerPort", typeof(short), 6969, ref etivoServerPort); }
+			get{ return (short)GetValue("EtiVoServerPort", typeof(short), (short)6969, ref etivoServerPort); }
 		}
 		public static string Password
 		{

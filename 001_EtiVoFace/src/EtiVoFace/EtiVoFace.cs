@@ -1172,7 +1172,7 @@ namespace EtiVoFace
             safeCompleteList = new ArrayList();
 
             foreach (ShowQueueItem item in answer.List)
-                if (item.ItemStatus == ShowQueueItem.Status.Complete)
+                if (item.ItemStatus == ShowQueueItem.Status.Success)
                     safeCompleteList.Add(item);
 
             completeShowsList = new ArrayList(safeCompleteList);
@@ -1187,7 +1187,7 @@ namespace EtiVoFace
             {
                 int rowIndex = CompleteShows.RowsCount;
                 CompleteShows.Rows.Insert(rowIndex);
-                CompleteShows[rowIndex, 0] = new CheckBox(false);
+                CompleteShows[rowIndex, 0] = new CheckBox(false) { Tag = item };
                 CompleteShows[rowIndex, 1] = new Cell(item.Title, typeof(System.String));
                 CompleteShows[rowIndex, 2] = new Cell(item.Episode, typeof(System.String));
                 size = 0;
@@ -1222,7 +1222,7 @@ namespace EtiVoFace
             safeFailList = new ArrayList();
 
             foreach (ShowQueueItem item in answer.List)
-                if (item.ItemStatus != ShowQueueItem.Status.Complete)
+                if (item.ItemStatus != ShowQueueItem.Status.Success)
                     safeFailList.Add(item);
             
             FailShows.Redraw = false;
@@ -1272,7 +1272,7 @@ namespace EtiVoFace
                 int rowIndex = AutoTivoList.RowsCount;
                 AutoTivoList.Rows.Insert(rowIndex);
 
-                AutoTivoList[rowIndex, 0] = new Button("Edit", new SourceGrid2.PositionEventHandler(this.AutoTivoListEditButton_Click));
+                AutoTivoList[rowIndex, 0] = new Button("Edit", new SourceGrid2.PositionEventHandler(this.AutoTivoListEditButton_Click)) { Tag = item };
                 AutoTivoList[rowIndex, 1] = new Button("Delete", new SourceGrid2.PositionEventHandler(this.AutoTivoListDeleteButton_Click));
                 AutoTivoList[rowIndex, 2] = new Cell(filter.Title, typeof(System.String));
                 AutoTivoList[rowIndex, 3] = new Cell(filter.Episode, typeof(System.String));
@@ -1318,7 +1318,7 @@ namespace EtiVoFace
                     catalogItems.Add(item);
                     int rowIndex = Catalog.RowsCount;
                     Catalog.Rows.Insert(rowIndex);
-                    Catalog[rowIndex, 0] = new CheckBox(false);
+                    Catalog[rowIndex, 0] = new CheckBox(false) { Tag = item };
                     Catalog[rowIndex, 1] = new Cell(item.Title, typeof(System.String));
                     Catalog[rowIndex, 2] = new Cell(item.Episode, typeof(System.String));
                     size = 0;
@@ -1398,7 +1398,7 @@ namespace EtiVoFace
                 ArrayList statusList = new ArrayList(vidSources.List.Count);
                 foreach (VideoSourceItem item in vidSources.List)
                 {
-                    if (SourceStatus.Unlocked == item.SourceStatus)
+                    if (SourceStatus.Ready == item.SourceStatus)
                     {
                         foreach (ShowQueueItem nitem in ((QueueListResult)newEtiVo.GetNotQueuedList(item.Name)).List)
                             updateShowsOnTivoList.List.Add(new ShowItemContainer(item.Name, nitem));
@@ -1593,7 +1593,7 @@ namespace EtiVoFace
                 CheckBox checkBox = (CheckBox)CompleteShows[i, 0];
                 if (checkBox.Checked.Equals(true))
                 {
-                    DeleteShow((ShowQueueItem)completeShowsList[i - 1], DeleteMethod.Normal);
+                    DeleteShow((ShowQueueItem)CompleteShows[i, 0].Tag, DeleteMethod.Remove);
                 }
             }
 
@@ -1606,7 +1606,7 @@ namespace EtiVoFace
             {
                 CheckBox checkBox = (CheckBox)CompleteShows[i, 0];
                 if (checkBox.Checked.Equals(true))                
-                    DeleteShow((ShowQueueItem)completeShowsList[i - 1], DeleteMethod.Disk);
+                    DeleteShow((ShowQueueItem)CompleteShows[i, 0].Tag, DeleteMethod.Specific);
             }
 
             UpdateCompleteShows();
@@ -1618,7 +1618,7 @@ namespace EtiVoFace
             {
                 CheckBox checkBox = (CheckBox)CompleteShows[i, 0];
                 if (checkBox.Checked.Equals(true))
-                    DeleteShow((ShowQueueItem)completeShowsList[i - 1], DeleteMethod.Permanant);
+                    DeleteShow((ShowQueueItem)CompleteShows[i, 0].Tag, DeleteMethod.Permanent);
             }
             
             UpdateCompleteShows();
@@ -1627,7 +1627,7 @@ namespace EtiVoFace
         private void CompleteCellButton_Click(object sender, PositionEventArgs e)
         {
             int row = e.Position.Row;
-            ShowQueueItem show = (ShowQueueItem)completeShowsList[row - 1];
+            ShowQueueItem show = (ShowQueueItem)CompleteShows[row, 0].Tag;
             ProcessStartInfo pi;
             Process p;
 
@@ -1644,7 +1644,7 @@ namespace EtiVoFace
         private void CompleteBrowseButton_Click(object sender, PositionEventArgs e)
         {
             int row = e.Position.Row;
-            ShowQueueItem show = (ShowQueueItem)completeShowsList[row - 1];
+            ShowQueueItem show = (ShowQueueItem)CompleteShows[row, 0].Tag;
             ProcessStartInfo pi;
             Process p;
 
@@ -1710,7 +1710,7 @@ namespace EtiVoFace
         private void CatalogCellButton_Click(object sender, PositionEventArgs e)
         {
             int row = e.Position.Row;
-            ShowQueueItem show = (ShowQueueItem)catalogItems[row - 1];
+            ShowQueueItem show = (ShowQueueItem)Catalog[row, 0].Tag;
             ProcessStartInfo pi;
             Process p;
 
@@ -1727,7 +1727,7 @@ namespace EtiVoFace
         private void CatalogBrowseButton_Click(object sender, PositionEventArgs e)
         {
             int row = e.Position.Row;
-            ShowQueueItem show = (ShowQueueItem) catalogItems[row - 1];
+            ShowQueueItem show = (ShowQueueItem) Catalog[row, 0].Tag;
             ProcessStartInfo pi;
             Process p;
 
@@ -1747,7 +1747,7 @@ namespace EtiVoFace
             {
                 CheckBox checkBox = (CheckBox)Catalog[i, 0];
                 if (checkBox.Checked.Equals(true))
-                    DeleteShow((ShowQueueItem)catalogItems[i - 1], DeleteMethod.Normal);
+                    DeleteShow((ShowQueueItem)Catalog[i, 0].Tag, DeleteMethod.Remove);
 
             }
             UpdateCatalog();
@@ -1759,7 +1759,7 @@ namespace EtiVoFace
             {
                 CheckBox checkBox = (CheckBox)Catalog[i, 0];
                 if (checkBox.Checked.Equals(true))
-                    DeleteShow((ShowQueueItem)catalogItems[i - 1], DeleteMethod.Disk);
+                    DeleteShow((ShowQueueItem)Catalog[i, 0].Tag, DeleteMethod.Specific);
             }
             
             UpdateCatalog();
@@ -1771,7 +1771,7 @@ namespace EtiVoFace
             {
                 CheckBox checkBox = (CheckBox)Catalog[i, 0];
                 if (checkBox.Checked.Equals(true))
-                    DeleteShow((ShowQueueItem)catalogItems[i - 1], DeleteMethod.Permanant);
+                    DeleteShow((ShowQueueItem)Catalog[i, 0].Tag, DeleteMethod.Permanent);
             }
 
             UpdateCatalog();
@@ -1862,7 +1862,7 @@ namespace EtiVoFace
 
         private void AutoTivoListEditButton_Click(object sender, PositionEventArgs e)
         {
-            AutoTiVoEntry autoTivoEntry = (AutoTiVoEntry)autoTivoItems[e.Position.Row - 1];
+            AutoTiVoEntry autoTivoEntry = (AutoTiVoEntry)AutoTivoList[e.Position.Row, 0].Tag;
             string id = autoTivoEntry.Id;
 
             AddEditAutoTivoItem newDialog = new AddEditAutoTivoItem();
@@ -1946,7 +1946,7 @@ namespace EtiVoFace
 
         private void AutoTivoListDeleteButton_Click(object sender, PositionEventArgs e)
         {
-            AutoTiVoEntry autoTivoEntry = (AutoTiVoEntry)autoTivoItems[e.Position.Row - 1];
+            AutoTiVoEntry autoTivoEntry = (AutoTiVoEntry)AutoTivoList[e.Position.Row, 0].Tag;
             string id = autoTivoEntry.Id;
 
             server1.DeleteAutoTiVoEntry(id);

@@ -225,7 +225,7 @@ namespace EtiVo.Service.Api
 			// keeps reading until it hits the end of the element it started on.
 			string endElementName=Reader.Name;
 			bool continue_reading=false;
-			while( Reader.Read() && !continue_reading )
+			while( !continue_reading && Reader.Read() )
 				switch( Reader.NodeType )
 			{
 				case XmlNodeType.Element:
