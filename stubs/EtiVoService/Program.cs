@@ -43,7 +43,7 @@ namespace EtiVoService
 				Console.Error.WriteLine("Cannot listen on 127.0.0.1:{0}: {1}", port, e.Message);
 				return 1;
 			}
-			Console.WriteLine("EtiVo service stand-in listening on 127.0.0.1:{0}, data from {1}", server.Port, dataFile);
+			Console.WriteLine("EtiVo service stand-in listening on 127.0.0.1:{0}, data from {1}", port, dataFile);
 			Thread.Sleep(Timeout.Infinite);
 			return 0;
 		}

@@ -34,14 +34,6 @@ namespace EtiVoService
 		}
 
 		/// <summary>
-		/// The port listened on (the one chosen by the system when Start was given 0).
-		/// </summary>
-		public int Port
-		{
-			get { return m_listener == null ? 0 : ((IPEndPoint) m_listener.LocalEndpoint).Port; }
-		}
-
-		/// <summary>
 		/// Listens on 127.0.0.1:port and accepts connections on a background thread; returns at once.
 		/// </summary>
 		public void Start(int port)

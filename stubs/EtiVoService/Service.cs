@@ -37,7 +37,6 @@ namespace EtiVoService
 			{
 				switch (command)
 				{
-					case Commands.NoOp: return Answer.Code(ReturnCode.Success);
 					case Commands.Status: return Status();
 					case Commands.AutoTivo: return AutoTivo(args);
 					case Commands.ListQueue: return ShowList(m_data.Shows.Where(s => s.IsQueued));
@@ -372,7 +371,7 @@ namespace EtiVoService
 		{
 			Dictionary<string, string> pairs = Pairs(args, Commands.AutoTiVoEntryId, Commands.FilterTitle, Commands.FilterEpisode,
 				Commands.FilterChannel, Commands.FilterAirDateStart, Commands.FilterAirDateEnd, Commands.FilterCompleteDateStart,
-				Commands.FilterCompleteDateEnd, Commands.AutoTiVoEntryActive, Commands.WmeFile, Commands.FilterInclusion);
+				Commands.FilterCompleteDateEnd, Commands.AutoTiVoEntryActive, Commands.WmeFile);
 			if (pairs == null || !pairs.ContainsKey(Commands.AutoTiVoEntryId) || pairs.Count < 2)
 				return Answer.Code(ReturnCode.BadParams);
 
@@ -384,7 +383,7 @@ namespace EtiVoService
 					continue;
 				if (IsDateField(pair.Key) && !DateTime.TryParse(pair.Value, CultureInfo.InvariantCulture, DateTimeStyles.None, out date))
 					return Answer.Code(ReturnCode.BadParams);
-				if ((pair.Key == Commands.AutoTiVoEntryActive || pair.Key == Commands.FilterInclusion) && !Boolean.TryParse(pair.Value, out flag))
+				if (pair.Key == Commands.AutoTiVoEntryActive && !Boolean.TryParse(pair.Value, out flag))
 					return Answer.Code(ReturnCode.BadParams);
 			}
 
@@ -405,7 +404,6 @@ namespace EtiVoService
 					case Commands.FilterCompleteDateStart: item.CompleteStart = ToDate(value); break;
 					case Commands.FilterCompleteDateEnd: item.CompleteEnd = ToDate(value); break;
 					case Commands.AutoTiVoEntryActive: item.Active = value.Length > 0 && Boolean.Parse(value); break;
-					case Commands.FilterInclusion: item.FilterIn = value.Length == 0 || Boolean.Parse(value); break;
 					case Commands.WmeFile: item.Wme = value; break;
 				}
 			}
