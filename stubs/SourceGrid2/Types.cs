@@ -19,11 +19,6 @@ namespace SourceGrid2
 
         public int Row { get { return row; } }
         public int Column { get { return column; } }
-
-        public override string ToString()
-        {
-            return "(" + row + ", " + column + ")";
-        }
     }
 
     /// <summary>A block of cells from Start to End, both included.</summary>
@@ -32,24 +27,14 @@ namespace SourceGrid2
         private readonly Position start;
         private readonly Position end;
 
-        public Range(Position start, Position end)
-        {
-            this.start = start;
-            this.end = end;
-        }
-
         public Range(int startRow, int startColumn, int endRow, int endColumn)
-            : this(new Position(startRow, startColumn), new Position(endRow, endColumn))
         {
+            start = new Position(startRow, startColumn);
+            end = new Position(endRow, endColumn);
         }
 
         public Position Start { get { return start; } }
         public Position End { get { return end; } }
-
-        public override string ToString()
-        {
-            return start + "-" + end;
-        }
     }
 
     public delegate void PositionEventHandler(object sender, PositionEventArgs e);
