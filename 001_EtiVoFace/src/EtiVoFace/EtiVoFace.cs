@@ -81,9 +81,7 @@ namespace EtiVoFace
         private System.Windows.Forms.Button RefreshAutoTivoList;
         private System.Windows.Forms.Button AddAutoTivoItem;
         private EtiVoServer server1;
-        private System.Collections.ArrayList completeShowsList;
         private System.Collections.ArrayList autoTivoItems;
-        private System.Collections.ArrayList catalogItems;
 
         public QueueListResult updateShowsOnTivoList;
 
@@ -1175,8 +1173,6 @@ namespace EtiVoFace
                 if (item.ItemStatus == ShowQueueItem.Status.Success)
                     safeCompleteList.Add(item);
 
-            completeShowsList = new ArrayList(safeCompleteList);
-
             CompleteShows.Redraw = false;
 
             if (CompleteShows.RowsCount > 1)
@@ -1307,15 +1303,12 @@ namespace EtiVoFace
             if (Catalog.RowsCount > 1)
                 Catalog.Rows.RemoveRange(1, Catalog.RowsCount - 1);
 
-            catalogItems = new ArrayList();
-
             long size;
             foreach (ShowQueueItem item in answer.List)
             {
                 if (item.Title.ToUpper().IndexOf(TitleFilter.Text.ToUpper()) >= 0 &&
                     item.Episode.ToUpper().IndexOf(EpisodeFilter.Text.ToUpper()) >= 0)
                 {
-                    catalogItems.Add(item);
                     int rowIndex = Catalog.RowsCount;
                     Catalog.Rows.Insert(rowIndex);
                     Catalog[rowIndex, 0] = new CheckBox(false) { Tag = item };
