@@ -106,6 +106,18 @@ namespace EtiVo.Tests
 				Assert.Equal(4, face.Column("ShowsOnTivo", 1).Count);
 				Assert.DoesNotContain("Doctor Who_Blink_80_71301", face.Column("ShowsOnTivo", 1));
 				Assert.Equal("Bedroom", face.Value("QueuedShows", 0, "Doctor Who_Blink_80_71301", 6));
+				Assert.Single((System.Collections.Generic.List<System.Net.Sockets.TcpClient>) typeof(EtiVoService.Server)
+					.GetField("m_clients", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(face.Service));
+
+				face.Service.Stop();
+				face.Click("RefreshQueueShow");
+				Face.WaitFor(() => face.Messages.Count == 3 && !face.Window.UpdatingShowsList);
+				Assert.StartsWith("The EtiVo service could not be contacted.", face.Messages[1]);
+				Assert.StartsWith("An unhandled exception was thrown: Cannot contact EtiVo.", face.Messages[2]);
+				face.Service.Start(face.Port);
+				face.Click("RefreshQueueShow");
+				face.WaitForShowsOnTivo();
+				Assert.Equal(4, face.Column("ShowsOnTivo", 1).Count);
 			}
 		}
 
@@ -258,8 +270,20 @@ namespace EtiVo.Tests
 					dialog.EditAutoTivoActiveBox.Text = "True";
 					dialog.DialogResult = DialogResult.OK;
 				});
-				face.Click("AutoTivoList", face.Row("AutoTivoList", 2, "Nova"), 0);
+				// A day-first culture: the dialog still fills in the month first, as its labels and its parse read it.
+				System.Globalization.CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+				Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-GB");
+				try
+				{
+					face.Click("AutoTivoList", face.Row("AutoTivoList", 2, "Nova"), 0);
+				}
+				finally
+				{
+					Thread.CurrentThread.CurrentCulture = culture;
+				}
 				Assert.Equal("Nova", title);
+				face.Click("RefreshAutoTivoList");
+				Assert.Equal("From " + new DateTime(2027, 2, 1).ToShortDateString(), face.Value("AutoTivoList", 2, "Nova", 6));
 				Assert.Equal("24 WCNY", face.Value("AutoTivoList", 2, "Nova", 4));
 				Assert.Equal("True", face.Value("AutoTivoList", 2, "Nova", 5));
 				Assert.Equal("Until " + new DateTime(2027, 1, 31).ToShortDateString(), face.Value("AutoTivoList", 2, "Nova", 7));

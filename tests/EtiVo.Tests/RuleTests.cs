@@ -106,7 +106,7 @@ namespace EtiVo.Tests
 				face.Click("AddAutoTivoItem");
 
 				Assert.Equal(new[] { "Atleast one of Show Name, Episode, Channel, Air Date or Complete Date needs to contain data.",
-					"The value entered in 'Complete date - start' was not recognized. Please make sure you enter the date in the form of dd/mm/yyyy." },
+					"The value entered in 'Complete date - start' was not recognized. Please make sure you enter the date in the form of mm/dd/yyyy." },
 					face.Messages);
 				Assert.Equal("From " + new DateTime(2027, 5, 3).ToShortDateString(), face.Value("AutoTivoList", 3, "Blink", 7));
 			}

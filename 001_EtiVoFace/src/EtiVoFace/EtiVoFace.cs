@@ -950,7 +950,7 @@ namespace EtiVoFace
             {
                 message =
                     String.Format("The value entered in '{0}' was not recognized. Please make sure you enter the date " +
-                    "in the form of dd/mm/yyyy.", name);
+                    "in the form of mm/dd/yyyy.", name);
                 return true;
             }
                 
@@ -1363,7 +1363,14 @@ namespace EtiVoFace
         {
             UpdateShowsDelegate d = (UpdateShowsDelegate)ar.AsyncState;
 
-            d.EndInvoke(ar);
+            try
+            {
+                d.EndInvoke(ar);
+            }
+            catch (Exception ex)
+            {
+                Application_ThreadException(this, new ThreadExceptionEventArgs(ex));
+            }
 
             lock (UpdateSync)
             {
@@ -1410,6 +1417,8 @@ namespace EtiVoFace
 
                 Thread.Sleep(10);
             }
+
+            newEtiVo.Dispose();
         }
 
         public void UpdateShowsOnTivoCallback()
@@ -1863,13 +1872,13 @@ namespace EtiVoFace
             newDialog.EditAutoTivoEpisodeText.Text = autoTivoEntry.ShowFilter.Episode;
             newDialog.EditAutoTivoChannelText.Text = autoTivoEntry.ShowFilter.Channel;
             if (autoTivoEntry.ShowFilter.AirRange.HasStart)
-                newDialog.EditAutoTivoAirDateStart.Text = autoTivoEntry.ShowFilter.AirRange.Start.ToShortDateString();
+                newDialog.EditAutoTivoAirDateStart.Text = autoTivoEntry.ShowFilter.AirRange.Start.ToString("d", CultureInfo.InvariantCulture);
             if (autoTivoEntry.ShowFilter.AirRange.HasEnd) 
-                newDialog.EditAutoTivoAirDateEnd.Text = autoTivoEntry.ShowFilter.AirRange.End.ToShortDateString();
+                newDialog.EditAutoTivoAirDateEnd.Text = autoTivoEntry.ShowFilter.AirRange.End.ToString("d", CultureInfo.InvariantCulture);
             if (autoTivoEntry.ShowFilter.CompleteRange.HasStart)
-                newDialog.EditAutoTivoCompleteDateStart.Text = autoTivoEntry.ShowFilter.CompleteRange.Start.ToShortDateString();
+                newDialog.EditAutoTivoCompleteDateStart.Text = autoTivoEntry.ShowFilter.CompleteRange.Start.ToString("d", CultureInfo.InvariantCulture);
             if (autoTivoEntry.ShowFilter.CompleteRange.HasEnd)
-                newDialog.EditAutoTivoCompleteDateEnd.Text = autoTivoEntry.ShowFilter.CompleteRange.End.ToShortDateString();
+                newDialog.EditAutoTivoCompleteDateEnd.Text = autoTivoEntry.ShowFilter.CompleteRange.End.ToString("d", CultureInfo.InvariantCulture);
             newDialog.EditAutoTivoActiveBox.Text = autoTivoEntry.Active.ToString();
             newDialog.EditAutoTivoEncoderBox.Text = autoTivoEntry.WmeFileToUse;
             string message;
