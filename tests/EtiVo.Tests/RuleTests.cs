@@ -38,7 +38,8 @@ namespace EtiVo.Tests
 			QueueListResult shows = Read<QueueListResult>("<QueueList>" +
 				"<ShowQueueItem><ShowName>A</ShowName><Status>Failed</Status><FailReason>No signal</FailReason></ShowQueueItem>" +
 				"<ShowQueueItem><ShowName>B</ShowName><VideoFiles /><PercentComplete>42</PercentComplete></ShowQueueItem>" +
-				"<ShowQueueItem><ShowName>C</ShowName><Status>Success</Status></ShowQueueItem></QueueList>");
+				"<ShowQueueItem><ShowName>C</ShowName><VideoFiles><VideoFile FileSize=\"7\" Type=\"wmv\"><Uris><Uri Protocol=\"http\">http://h/C.wmv</Uri>" +
+				"<Uri Protocol=\"file\">file:///f/C.wmv</Uri></Uris></VideoFile></VideoFiles><Status>Success</Status></ShowQueueItem></QueueList>");
 
 			Assert.Equal(3, shows.List.Count);
 			ShowQueueItem a = (ShowQueueItem) shows.List[0], b = (ShowQueueItem) shows.List[1], c = (ShowQueueItem) shows.List[2];
@@ -48,6 +49,11 @@ namespace EtiVo.Tests
 			Assert.Equal(42, b.PercentComplete);
 			Assert.Equal(ShowQueueItem.Status.NotInQueue, b.ItemStatus);
 			Assert.Equal(ShowQueueItem.Status.Success, c.ItemStatus);
+			Assert.Equal(2, c.VideoFileCollection[0].ShowUriCollection.Count);
+			Assert.Equal("file:///f/C.wmv", c.VideoFileCollection[0].ShowUriCollection[1].Uri);
+
+			TitleListResult titles = Read<TitleListResult>("<Titles><Title>Nova</Title><Title>Nature</Title></Titles>");
+			Assert.Equal(new[] { "Nova", "Nature" }, new[] { ((TitleItem) titles.List[0]).Title, ((TitleItem) titles.List[1]).Title });
 
 			AutoTiVoListResult entries = Read<AutoTiVoListResult>("<AutoTiVoEntryCollection>" +
 				"<AutoTiVoEntry Id=\"1\" Active=\"True\" Wme=\"WmvLow.wme\"><Filter><Title>Nova</Title><AirDate><start>2026-01-02T00:00:00</start></AirDate><CompleteDate /></Filter></AutoTiVoEntry>" +
@@ -66,6 +72,14 @@ namespace EtiVo.Tests
 			Assert.Equal("24", second.ShowFilter.Channel);
 			Assert.False(second.ShowFilter.AirRange.HasRange);
 			Assert.Equal(new DateTime(2026, 2, 3), second.ShowFilter.CompleteRange.End);
+		}
+
+		[Fact]
+		public void UrlEncodeEscapesEveryCharacterThatAValueCanHoldButTheSafeOnes()
+		{
+			MethodInfo encode = typeof(EtiVoServer).Assembly.GetType("EtiVo.Service.Api.Utils").GetMethod("UrlEncode", new[] { typeof(string) });
+
+			Assert.Equal("50%25+off+%3d+deal%3f+%231+it's_(A-1).*!", encode.Invoke(null, new object[] { "50% off = deal? #1 it's_(A-1).*!" }));
 		}
 
 		[Fact]

@@ -113,14 +113,17 @@ namespace EtiVo.Service.Api
 				return false;
 			switch (ch)
 			{
-				case ' ':
-				case '&':
-				case '+':
-				case ',':
+				case '\'':
+				case '(':
+				case ')':
+				case '*':
+				case '-':
+				case '.':
 				case '_':
-					return false;
+				case '!':
+					return true;
 			}
-			return true;
+			return false;
 		}
 
 		private static char IntToHex(int n)

@@ -49,7 +49,7 @@ namespace EtiVo.Service.Api
 						{
 							item = new ShowUri();
 							item.Protocol = reader.GetAttribute(XmlStrings.Session.Protocol);
-							item.Uri = reader.ReadElementString();
+							item.Uri = reader.ReadString();
 							ShowUriCollection.Add(item);
 							item = null;
 						}

@@ -24,7 +24,7 @@ namespace EtiVo.Service.Api
 					case XmlNodeType.Element:
 						if (Reader.Name == XmlStrings.Session.Title)
 						{
-							string text = Reader.ReadElementString();
+							string text = Reader.ReadString();
 							TitleItem item = new TitleItem();
 							item.Title = text;
 							m_list.Add(item);
