@@ -73,33 +73,33 @@ namespace EtiVo.Service.Api
 		#region UrlEncoding and decoding
 		private static byte[] UrlEncodeBytesToBytesInternal(byte[] bytes, int offset, int count, bool alwaysCreateReturnValue) 
 		{
-			int num = 0;
-			int num2 = 0;
+			int spaceCount = 0;
+			int unsafeCount = 0;
 			for (int i = 0; i < count; i++)
 			{
 				char ch = (char) bytes[offset + i];
 				if (ch == ' ')
-					num++;
+					spaceCount++;
 				else if (!IsSafe(ch))
-					num2++;
+					unsafeCount++;
 			}
-			if (!alwaysCreateReturnValue && (num == 0) && (num2 == 0))
+			if (!alwaysCreateReturnValue && (spaceCount == 0) && (unsafeCount == 0))
 				return bytes;
-			byte[] buffer = new byte[count + (num2 * 2)];
-			int num4 = 0;
+			byte[] buffer = new byte[count + (unsafeCount * 2)];
+			int position = 0;
 			for (int j = 0; j < count; j++)
 			{
-				byte num6 = bytes[offset + j];
-				char ch2 = (char) num6;
-				if (IsSafe(ch2))
-					buffer[num4++] = num6;
-				else if (ch2 == ' ')
-					buffer[num4++] = 0x2b;
+				byte value = bytes[offset + j];
+				char ch = (char) value;
+				if (IsSafe(ch))
+					buffer[position++] = value;
+				else if (ch == ' ')
+					buffer[position++] = (byte) '+';
 				else
 				{
-					buffer[num4++] = 0x25;
-					buffer[num4++] = (byte) IntToHex((num6 >> 4) & 15);
-					buffer[num4++] = (byte) IntToHex(num6 & 15);
+					buffer[position++] = (byte) '%';
+					buffer[position++] = (byte) IntToHex((value >> 4) & 15);
+					buffer[position++] = (byte) IntToHex(value & 15);
 				}
 			}
 			return buffer;
@@ -129,8 +129,8 @@ namespace EtiVo.Service.Api
 		private static char IntToHex(int n)
 		{
 			if (n <= 9)
-				return (char) (n + 0x30);
-			return  (char) ((n - 10) + 0x61);
+				return (char) (n + '0');
+			return (char) ((n - 10) + 'a');
 		}
 
 		public static string UrlEncode(string str)
