@@ -37,7 +37,7 @@ namespace EtiVo.Service.Api
 		private StringCollection m_guestStars=null;
 		private StringCollection m_execProducers=null;
 		private string			m_remoteShowDirectory=String.Empty;
-		private int				m_previewImageCount=-1;
+		private int				m_previewImageCount=EtiVo.Lib.XmlStrings.Session.PreviewImageCountNotReady;
 		private string			m_previewImagePrefix=String.Empty;
 		private bool			m_hasExtendedInfo=false;
 
@@ -69,26 +69,26 @@ namespace EtiVo.Service.Api
 		/// <param name="reader"></param>
 		private void ProcessBaseInfo( XmlTextReader reader )
 		{
-			string nextDate=null;
+			string nextString=null;
 			if( Utils.ReadStringElement( reader, "ShowName", ref m_showName ) )
 				return;
 
 			if( Utils.ReadStringElement( reader, "Status", ref m_statusString ) )
 				return;
 
-			if( Utils.ReadStringElement( reader, "PercentComplete", ref nextDate ) )
-				m_percentComplete=int.Parse( nextDate, CultureInfo.InvariantCulture );
+			if( Utils.ReadStringElement( reader, "PercentComplete", ref nextString ) )
+				m_percentComplete=int.Parse( nextString, CultureInfo.InvariantCulture );
 
-			else if( Utils.ReadStringElement( reader, "StartTime", ref nextDate ) )
-				m_startDate=Utils.CalcEasyDate( nextDate );
+			else if( Utils.ReadStringElement( reader, "StartTime", ref nextString ) )
+				m_startDate=Utils.CalcEasyDate( nextString );
 
 			else if( Utils.ReadStringElement( reader, "Source", ref m_source ) )
 				return;
 
-			else if( Utils.ReadStringElement( reader, "LastStatusChange", ref nextDate ) )
+			else if( Utils.ReadStringElement( reader, "LastStatusChange", ref nextString ) )
 			{
-				m_lastStatusChangeDate=DateTime.Parse( nextDate, CultureInfo.InvariantCulture );
-				m_lastStatusChange=Utils.CalcEasyDate( nextDate );
+				m_lastStatusChangeDate=DateTime.Parse( nextString, CultureInfo.InvariantCulture );
+				m_lastStatusChange=Utils.CalcEasyDate( nextString );
 			}
 
 			else if( Utils.ReadStringElement( reader, "FailReason", ref m_failReason ) )
@@ -116,11 +116,11 @@ namespace EtiVo.Service.Api
 			else if( Utils.ReadStringElement( reader, "Channel", ref m_channel ) )
 				return;
 
-			else if( Utils.ReadStringElement( reader, "FinishDate", ref nextDate ) )
-				m_finishDate=DateTime.Parse( nextDate, CultureInfo.InvariantCulture );
+			else if( Utils.ReadStringElement( reader, "FinishDate", ref nextString ) )
+				m_finishDate=DateTime.Parse( nextString, CultureInfo.InvariantCulture );
 
-			else if( Utils.ReadStringElement( reader, "AirDate", ref nextDate ) )
-				m_airDate=DateTime.Parse( nextDate, CultureInfo.InvariantCulture );
+			else if( Utils.ReadStringElement( reader, "AirDate", ref nextString ) )
+				m_airDate=DateTime.Parse( nextString, CultureInfo.InvariantCulture );
 
 			else if( Utils.ReadStringElement( reader, "ExtraInfo", ref m_extraInfo ) )
 				return;
@@ -143,8 +143,8 @@ namespace EtiVo.Service.Api
 			else if( Utils.ReadStringElement( reader, "PreviewImagePrefix", ref m_previewImagePrefix ) )
 				return;
 
-			else if( Utils.ReadStringElement( reader, "PreviewPictureImageCount", ref nextDate ) )
-				m_previewImageCount=int.Parse( nextDate, CultureInfo.InvariantCulture );
+			else if( Utils.ReadStringElement( reader, "PreviewPictureImageCount", ref nextString ) )
+				m_previewImageCount=int.Parse( nextString, CultureInfo.InvariantCulture );
 		}
 
 		private void ProcessVideoFiles( XmlTextReader reader )
@@ -210,8 +210,8 @@ namespace EtiVo.Service.Api
 						return;
 					break;
 				case XmlNodeType.Element:
-					string guest= reader.ReadString();
-					coll.Add( guest );
+					string name= reader.ReadString();
+					coll.Add( name );
 					break;
 			}
 		}
@@ -224,8 +224,8 @@ namespace EtiVo.Service.Api
 		{
 			// keeps reading until it hits the end of the element it started on.
 			string endElementName=Reader.Name;
-			bool continue_reading=false;
-			while( !continue_reading && Reader.Read() )
+			bool doneReading=false;
+			while( !doneReading && Reader.Read() )
 				switch( Reader.NodeType )
 			{
 				case XmlNodeType.Element:
@@ -233,7 +233,7 @@ namespace EtiVo.Service.Api
 					break;
 				case XmlNodeType.EndElement:
 					if( Reader.Name==endElementName )
-						continue_reading=true;
+						doneReading=true;
 					break;
 			}
 
@@ -413,7 +413,7 @@ namespace EtiVo.Service.Api
 					return null;
 
 				TimeSpan spent=DateTime.Now-m_lastStatusChangeDate;
-				double pct=(double)PercentComplete/100.0;
+				double pct=PercentComplete/100.0;
 				if( pct==0.0 )
 					return null;
 				TimeSpan totalTaskTime=TimeSpan.FromSeconds( spent.TotalSeconds/pct );
@@ -581,7 +581,7 @@ namespace EtiVo.Service.Api
 		{
 			get
 			{
-				return m_previewImageCount != -1;
+				return m_previewImageCount != EtiVo.Lib.XmlStrings.Session.PreviewImageCountNotReady;
 			}
 		}
 

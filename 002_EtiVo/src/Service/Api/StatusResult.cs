@@ -42,7 +42,7 @@ namespace EtiVo.Service.Api
 							m_ready = (value == Boolean.TrueString);
                         else if (Utils.ReadStringElement(Reader, XmlStrings.Session.InitComplete, ref value))
 							m_initComplete = Double.Parse(value, CultureInfo.InvariantCulture);
-						else if (Utils.ReadStringElement(Reader, "FailReason", ref m_initFailReason))
+						else if (Utils.ReadStringElement(Reader, XmlStrings.Session.FailReason, ref m_initFailReason))
 							;
 						else if (Reader.Name == XmlStrings.Session.Location)
 						{
