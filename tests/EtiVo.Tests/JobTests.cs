@@ -53,7 +53,7 @@ namespace EtiVo.Tests
 				face.Start();
 
 				Assert.True(face.Window.Visible);
-				Assert.NotNull(face.Get<EtiVoServer>("server1"));
+				Assert.NotNull(face.Get<EtiVoServer>("server"));
 				Assert.Empty(face.Messages);
 				Assert.False(face.Get<System.Windows.Forms.Timer>("RefreshTimer").Enabled);
 			}

@@ -75,12 +75,12 @@ namespace EtiVoFace
         private System.Windows.Forms.Button RefreshQueueShow;
         private System.Windows.Forms.Button ScheduleShow;
         private SourceGrid2.Grid ShowsOnTivo;
-        private System.Windows.Forms.GroupBox groupBox1;
+        private System.Windows.Forms.GroupBox AutoTivoListGroup;
         private SourceGrid2.Grid AutoTivoList;
         private System.Windows.Forms.Timer RefreshTimer;
         private System.Windows.Forms.Button RefreshAutoTivoList;
         private System.Windows.Forms.Button AddAutoTivoItem;
-        private EtiVoServer server1;
+        private EtiVoServer server;
         private System.Collections.ArrayList autoTivoItems;
 
         public QueueListResult updateShowsOnTivoList;
@@ -241,7 +241,7 @@ namespace EtiVoFace
 			this.RefreshEncodedShows = new System.Windows.Forms.Button();
 			this.Catalog = new SourceGrid2.Grid();
 			this.AutoTivoTabPage = new System.Windows.Forms.TabPage();
-			this.groupBox1 = new System.Windows.Forms.GroupBox();
+			this.AutoTivoListGroup = new System.Windows.Forms.GroupBox();
 			this.AddAutoTivoItem = new System.Windows.Forms.Button();
 			this.RefreshAutoTivoList = new System.Windows.Forms.Button();
 			this.AutoTivoList = new SourceGrid2.Grid();
@@ -264,7 +264,7 @@ namespace EtiVoFace
 			this.CatalogTabPage.SuspendLayout();
 			this.CatalogGroup.SuspendLayout();
 			this.AutoTivoTabPage.SuspendLayout();
-			this.groupBox1.SuspendLayout();
+			this.AutoTivoListGroup.SuspendLayout();
 			this.AutoTivoStatusGroup.SuspendLayout();
 			this.AboutTabPage.SuspendLayout();
 			this.SuspendLayout();
@@ -736,7 +736,7 @@ namespace EtiVoFace
 			// 
 			// AutoTivoTabPage
 			// 
-			this.AutoTivoTabPage.Controls.Add(this.groupBox1);
+			this.AutoTivoTabPage.Controls.Add(this.AutoTivoListGroup);
 			this.AutoTivoTabPage.Controls.Add(this.AutoTivoStatusGroup);
 			this.AutoTivoTabPage.Location = new System.Drawing.Point(23, 4);
 			this.AutoTivoTabPage.Name = "AutoTivoTabPage";
@@ -744,18 +744,18 @@ namespace EtiVoFace
 			this.AutoTivoTabPage.TabIndex = 6;
 			this.AutoTivoTabPage.Text = "AutoTiVo";
 			// 
-			// groupBox1
+			// AutoTivoListGroup
 			// 
-			this.groupBox1.Controls.Add(this.AddAutoTivoItem);
-			this.groupBox1.Controls.Add(this.RefreshAutoTivoList);
-			this.groupBox1.Controls.Add(this.AutoTivoList);
-			this.groupBox1.Dock = System.Windows.Forms.DockStyle.Fill;
-			this.groupBox1.Location = new System.Drawing.Point(0, 48);
-			this.groupBox1.Name = "groupBox1";
-			this.groupBox1.Size = new System.Drawing.Size(605, 390);
-			this.groupBox1.TabIndex = 5;
-			this.groupBox1.TabStop = false;
-			this.groupBox1.Text = "AutoTivoList";
+			this.AutoTivoListGroup.Controls.Add(this.AddAutoTivoItem);
+			this.AutoTivoListGroup.Controls.Add(this.RefreshAutoTivoList);
+			this.AutoTivoListGroup.Controls.Add(this.AutoTivoList);
+			this.AutoTivoListGroup.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.AutoTivoListGroup.Location = new System.Drawing.Point(0, 48);
+			this.AutoTivoListGroup.Name = "AutoTivoListGroup";
+			this.AutoTivoListGroup.Size = new System.Drawing.Size(605, 390);
+			this.AutoTivoListGroup.TabIndex = 5;
+			this.AutoTivoListGroup.TabStop = false;
+			this.AutoTivoListGroup.Text = "AutoTivoList";
 			// 
 			// AddAutoTivoItem
 			// 
@@ -871,7 +871,7 @@ namespace EtiVoFace
 			this.CatalogTabPage.ResumeLayout(false);
 			this.CatalogGroup.ResumeLayout(false);
 			this.AutoTivoTabPage.ResumeLayout(false);
-			this.groupBox1.ResumeLayout(false);
+			this.AutoTivoListGroup.ResumeLayout(false);
 			this.AutoTivoStatusGroup.ResumeLayout(false);
 			this.AboutTabPage.ResumeLayout(false);
 			this.ResumeLayout(false);
@@ -913,7 +913,7 @@ namespace EtiVoFace
         {
             CodeResult result;
 
-            result = (CodeResult) server1.DeleteShow(method, item.ShowName);
+            result = (CodeResult) server.DeleteShow(method, item.ShowName);
 
             if (result.ResultNumber == 102)
                 MessageBox.Show(item.ShowName + " had its deletion deffered. The files must be in use.");
@@ -961,7 +961,7 @@ namespace EtiVoFace
         {
             AutoTivoResult answer;
 
-            answer = (AutoTivoResult)server1.GetAutoTivo();
+            answer = (AutoTivoResult)server.GetAutoTivo();
 
             if (answer.On)
                 AutoTivoStatusOn.Checked = true;
@@ -973,7 +973,7 @@ namespace EtiVoFace
         {
             StatusResult answer;
 
-            answer = (StatusResult)server1.GetStatus();
+            answer = (StatusResult)server.GetStatus();
             
             StatsFailed.Text = "Failed Encodings: " + answer.FailedEncodings.ToString();
             StatsSuccess.Text = "Successful Encodings: " + answer.SuccessfulEncodings.ToString();
@@ -1123,7 +1123,7 @@ namespace EtiVoFace
         {
             QueueListResult answer;
 
-            answer = (QueueListResult) server1.GetQueueList();
+            answer = (QueueListResult) server.GetQueueList();
 
             QueuedShows.Redraw = false;
 
@@ -1165,7 +1165,7 @@ namespace EtiVoFace
             QueueListResult answer;
             ArrayList safeCompleteList;
 
-            answer = (QueueListResult) server1.GetCompletedList();
+            answer = (QueueListResult) server.GetCompletedList();
 
             safeCompleteList = new ArrayList();
 
@@ -1213,7 +1213,7 @@ namespace EtiVoFace
             QueueListResult answer;
             ArrayList safeFailList;
 
-            answer = (QueueListResult) server1.GetCompletedList();
+            answer = (QueueListResult) server.GetCompletedList();
 
             safeFailList = new ArrayList();
 
@@ -1252,7 +1252,7 @@ namespace EtiVoFace
         {
             AutoTiVoListResult answer;
 
-            answer = (AutoTiVoListResult) server1.GetAutoTiVoEntryCollection();
+            answer = (AutoTiVoListResult) server.GetAutoTiVoEntryCollection();
 
             AutoTivoList.Redraw = false;
 
@@ -1295,7 +1295,7 @@ namespace EtiVoFace
             QueueListResult answer;
 
             answer =
-                (QueueListResult)server1.QueryFinishedList(null, null, EtiVoServer.InvalidQueryNumber,
+                (QueueListResult)server.QueryFinishedList(null, null, EtiVoServer.InvalidQueryNumber,
                     "FINISHDATE", false, EtiVoServer.InvalidQueryNumber, EtiVoServer.InvalidQueryNumber);
 
             Catalog.Redraw = false;
@@ -1464,7 +1464,7 @@ namespace EtiVoFace
         {
             try
             {
-                server1 = CreateEtiVoServer();
+                server = CreateEtiVoServer();
             }
             catch (System.Exception ex)
             {
@@ -1703,7 +1703,7 @@ namespace EtiVoFace
         {
             int row = e.Position.Row;
             string showName = (string)FailShows[row, 0].Value;
-            server1.Enqueue(showName);
+            server.Enqueue(showName);
             UpdateShowsOnTivo();
             UpdateQueuedShows();
             UpdateFailShows();
@@ -1821,7 +1821,7 @@ namespace EtiVoFace
                 {
                     // 2. If the box is checked, then send the ShowName and SourceName to enqueue.
                     Result answer =
-                    server1.UEnqueue(
+                    server.UEnqueue(
                        ShowsOnTivo[i, 1].Value.ToString(),
                        "WmvLow.wme",
                        ShowsOnTivo[i, 2].Value.ToString());
@@ -1854,12 +1854,12 @@ namespace EtiVoFace
 
         private void AutoTivoStatusOff_CheckedChanged(object sender, System.EventArgs e)
         {
-            server1.SetAutoTivo(false);
+            server.SetAutoTivo(false);
         }
 
         private void AutoTivoStatusOn_CheckedChanged(object sender, System.EventArgs e)
         {
-            server1.SetAutoTivo(true);
+            server.SetAutoTivo(true);
         }
 
         private void AutoTivoListEditButton_Click(object sender, PositionEventArgs e)
@@ -1951,7 +1951,7 @@ namespace EtiVoFace
             AutoTiVoEntry autoTivoEntry = (AutoTiVoEntry)AutoTivoList[e.Position.Row, 0].Tag;
             string id = autoTivoEntry.Id;
 
-            server1.DeleteAutoTiVoEntry(id);
+            server.DeleteAutoTiVoEntry(id);
 
             UpdateAutoTivoList();
         }
