@@ -915,9 +915,9 @@ namespace EtiVoFace
 
             result = (CodeResult) server.DeleteShow(method, item.ShowName);
 
-            if (result.ResultNumber == 102)
+            if (result.ResultNumber == (int) ReturnCode.DeletionDeferred)
                 MessageBox.Show(item.ShowName + " had its deletion deffered. The files must be in use.");
-            else if ((result.ResultNumber) != 101)
+            else if (result.ResultNumber != (int) ReturnCode.Success)
                 MessageBox.Show(item.ShowName + " had its deletion fail. " + result.ResultString);
         }
 
@@ -937,14 +937,12 @@ namespace EtiVoFace
 
         private bool DateInvalid(string date, ref string message, string name)
         {
-            System.DateTime d;
-
             if (null == date || date.Length == 0)
                 return false;
 
             try
             {
-                d = System.DateTime.Parse(date, CultureInfo.InvariantCulture);
+                System.DateTime.Parse(date, CultureInfo.InvariantCulture);
             }
             catch
             {
@@ -1296,7 +1294,7 @@ namespace EtiVoFace
 
             answer =
                 (QueueListResult)server.QueryFinishedList(null, null, EtiVoServer.InvalidQueryNumber,
-                    "FINISHDATE", false, EtiVoServer.InvalidQueryNumber, EtiVoServer.InvalidQueryNumber);
+                    Commands.SortByFinishDateVal, false, EtiVoServer.InvalidQueryNumber, EtiVoServer.InvalidQueryNumber);
 
             Catalog.Redraw = false;
 
@@ -1524,12 +1522,12 @@ namespace EtiVoFace
 
             // Setup the refresh timer
 
-            double ri = (Config.RefreshInterval);
+            int refreshInterval = Config.RefreshInterval;
 
-            if (ri != -1)
+            if (refreshInterval != -1)
             {
-                if (ri >= 1000)
-                    RefreshTimer.Interval = (int) Config.RefreshInterval;
+                if (refreshInterval >= 1000)
+                    RefreshTimer.Interval = refreshInterval;
                 else
                     RefreshTimer.Interval = 1000;
                 RefreshTimer.Start();
@@ -1820,7 +1818,6 @@ namespace EtiVoFace
                 if (box.Checked)
                 {
                     // 2. If the box is checked, then send the ShowName and SourceName to enqueue.
-                    Result answer =
                     server.UEnqueue(
                        ShowsOnTivo[i, 1].Value.ToString(),
                        "WmvLow.wme",
@@ -1923,15 +1920,15 @@ namespace EtiVoFace
                     {
                         CodeResult result;
 
-                        result = (CodeResult)etiVo.SetAutoTiVoEntry(id, "TITLE", showText);
-                        result = (CodeResult)etiVo.SetAutoTiVoEntry(id, "EPISODENAME", episodeText);
-                        result = (CodeResult)etiVo.SetAutoTiVoEntry(id, "CHANNEL", channelText);
-                        result = (CodeResult)etiVo.SetAutoTiVoEntry(id, "AIRSTART", airDateStart);
-                        result = (CodeResult)etiVo.SetAutoTiVoEntry(id, "AIREND", airDateEnd);
-                        result = (CodeResult)etiVo.SetAutoTiVoEntry(id, "COMPLETESTART", completeDateStart);
-                        result = (CodeResult)etiVo.SetAutoTiVoEntry(id, "COMPLETEEND", completeDateEnd);
-                        result = (CodeResult)etiVo.SetAutoTiVoEntry(id, "ACTIVE", activeText);
-                        result = (CodeResult)etiVo.SetAutoTiVoEntry(id, "WMEFILE", encoderText);
+                        result = (CodeResult)etiVo.SetAutoTiVoEntry(id, Commands.FilterTitle, showText);
+                        result = (CodeResult)etiVo.SetAutoTiVoEntry(id, Commands.FilterEpisode, episodeText);
+                        result = (CodeResult)etiVo.SetAutoTiVoEntry(id, Commands.FilterChannel, channelText);
+                        result = (CodeResult)etiVo.SetAutoTiVoEntry(id, Commands.FilterAirDateStart, airDateStart);
+                        result = (CodeResult)etiVo.SetAutoTiVoEntry(id, Commands.FilterAirDateEnd, airDateEnd);
+                        result = (CodeResult)etiVo.SetAutoTiVoEntry(id, Commands.FilterCompleteDateStart, completeDateStart);
+                        result = (CodeResult)etiVo.SetAutoTiVoEntry(id, Commands.FilterCompleteDateEnd, completeDateEnd);
+                        result = (CodeResult)etiVo.SetAutoTiVoEntry(id, Commands.AutoTiVoEntryActive, activeText);
+                        result = (CodeResult)etiVo.SetAutoTiVoEntry(id, Commands.WmeFile, encoderText);
                     }
                     finally
                     {
@@ -2009,31 +2006,31 @@ namespace EtiVoFace
 
                         result =
                             (CodeResult)etiVo.SetAutoTiVoEntry(
-                                id, "TITLE", showText);
+                                id, Commands.FilterTitle, showText);
                         result =
                             (CodeResult)etiVo.SetAutoTiVoEntry(
-                                id, "EPISODENAME", episodeText);
+                                id, Commands.FilterEpisode, episodeText);
                         result =
                             (CodeResult)etiVo.SetAutoTiVoEntry(
-                                id, "CHANNEL", channelText);
+                                id, Commands.FilterChannel, channelText);
                         result =
                             (CodeResult)etiVo.SetAutoTiVoEntry(
-                                id, "AIRSTART", airDateStart);
+                                id, Commands.FilterAirDateStart, airDateStart);
                         result =
                             (CodeResult)etiVo.SetAutoTiVoEntry(
-                                id, "AIREND", airDateEnd);
+                                id, Commands.FilterAirDateEnd, airDateEnd);
                         result =
                             (CodeResult)etiVo.SetAutoTiVoEntry(
-                                id, "COMPLETESTART", completeDateStart);
+                                id, Commands.FilterCompleteDateStart, completeDateStart);
                         result =
                             (CodeResult)etiVo.SetAutoTiVoEntry(
-                                id, "COMPLETEEND", completeDateEnd);
+                                id, Commands.FilterCompleteDateEnd, completeDateEnd);
                         result =
                             (CodeResult)etiVo.SetAutoTiVoEntry(
-                                id, "ACTIVE", activeText);
+                                id, Commands.AutoTiVoEntryActive, activeText);
                         result =
                             (CodeResult)etiVo.SetAutoTiVoEntry(
-                                id, "WMEFILE", encoderText);
+                                id, Commands.WmeFile, encoderText);
                     }
 
                     exit = true;
