@@ -1,6 +1,10 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
+using System.Text;
+using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
 using EtiVo.Service.Api;
@@ -36,10 +40,11 @@ namespace EtiVo.Tests
 		public void ListsOfSeveralItemsReadWholeWithoutWhiteSpaceAndWithEmptyElements()
 		{
 			QueueListResult shows = Read<QueueListResult>("<QueueList>" +
-				"<ShowQueueItem><ShowName>A</ShowName><Status>Failed</Status><FailReason>No signal</FailReason></ShowQueueItem>" +
+				"<ShowQueueItem><ShowName>A</ShowName><Status>Failed</Status><FailReason>No signal</FailReason><VideoFiles><VideoFile Type=\"avi\" /></VideoFiles></ShowQueueItem>" +
 				"<ShowQueueItem><ShowName>B</ShowName><VideoFiles /><PercentComplete>42</PercentComplete></ShowQueueItem>" +
 				"<ShowQueueItem><ShowName>C</ShowName><VideoFiles><VideoFile FileSize=\"7\" Type=\"wmv\"><Uris><Uri Protocol=\"http\">http://h/C.wmv</Uri>" +
-				"<Uri Protocol=\"file\">file:///f/C.wmv</Uri></Uris></VideoFile></VideoFiles><Status>Success</Status></ShowQueueItem></QueueList>");
+				"<Uri Protocol=\"file\">file:///f/C.wmv</Uri></Uris></VideoFile></VideoFiles><Status>Success</Status><PercentComplete>5</PercentComplete>" +
+				"<LastStatusChange>" + DateTime.Now.AddHours(-2).ToString("s") + "</LastStatusChange></ShowQueueItem></QueueList>");
 
 			Assert.Equal(3, shows.List.Count);
 			ShowQueueItem a = (ShowQueueItem) shows.List[0], b = (ShowQueueItem) shows.List[1], c = (ShowQueueItem) shows.List[2];
@@ -51,6 +56,8 @@ namespace EtiVo.Tests
 			Assert.Equal(ShowQueueItem.Status.Success, c.ItemStatus);
 			Assert.Equal(2, c.VideoFileCollection[0].ShowUriCollection.Count);
 			Assert.Equal("file:///f/C.wmv", c.VideoFileCollection[0].ShowUriCollection[1].Uri);
+			Assert.Equal("avi", a.VideoFileCollection[0].FormatName);
+			Assert.StartsWith("38:00:", c.EstimatedTime);
 
 			TitleListResult titles = Read<TitleListResult>("<Titles><Title>Nova</Title><Title>Nature</Title></Titles>");
 			Assert.Equal(new[] { "Nova", "Nature" }, new[] { ((TitleItem) titles.List[0]).Title, ((TitleItem) titles.List[1]).Title });
@@ -161,6 +168,38 @@ namespace EtiVo.Tests
 				using (EtiVoServer server = EtiVoServer.CreateEtiVoServer("127.0.0.1", face.Port, 10000, "secret"))
 					Assert.Equal(4, ((StatusResult) server.GetStatus()).SuccessfulEncodings);
 			}
+		}
+
+		[Fact]
+		public void AnUnreadableAnswerToThePasswordIsThrownAndClosesTheConnection()
+		{
+			TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+			listener.Start();
+			bool closed = false;
+			Thread service = new Thread(() =>
+			{
+				using (TcpClient client = listener.AcceptTcpClient())
+				{
+					NetworkStream stream = client.GetStream();
+					new StreamReader(stream).ReadLine();
+					byte[] answer = Encoding.ASCII.GetBytes("garbage\r\n.\r\n");
+					stream.Write(answer, 0, answer.Length);
+					stream.ReadTimeout = 5000;
+					try
+					{
+						closed = stream.Read(new byte[1], 0, 1) == 0;
+					}
+					catch (IOException)
+					{
+					}
+				}
+			});
+			service.Start();
+
+			Assert.Throws<XmlException>(() => EtiVoServer.CreateEtiVoServer("127.0.0.1", ((IPEndPoint) listener.LocalEndpoint).Port, 10000, "secret"));
+			service.Join();
+			listener.Stop();
+			Assert.True(closed);
 		}
 	}
 }

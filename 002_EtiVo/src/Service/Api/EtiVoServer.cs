@@ -36,7 +36,17 @@ namespace EtiVo.Service.Api
 
 			if (!Utils.IsNullOrEmpty(password))
 			{
-				CodeResult result = (CodeResult) etiVo.SendCommand(Commands.Password + " " + Utils.UrlEncode(password));
+				CodeResult result;
+
+				try
+				{
+					result = (CodeResult) etiVo.SendCommand(Commands.Password + " " + Utils.UrlEncode(password));
+				}
+				catch
+				{
+					etiVo.m_client.Close();
+					throw;
+				}
 
 				if (result.ResultNumber != (int) ReturnCode.Success)
 				{

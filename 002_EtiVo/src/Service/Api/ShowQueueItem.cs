@@ -175,6 +175,10 @@ namespace EtiVo.Service.Api
 						{
 							// after all if it fails to parse, then it aint a big deal.
 						}
+						catch( ArgumentNullException )
+						{
+							// nor if it is not there at all.
+						}
 						nextVideoFile.FormatName= reader.GetAttribute( "Type" );
 
 						// adding it to the collection
@@ -418,7 +422,7 @@ namespace EtiVo.Service.Api
 					return null;
 				TimeSpan totalTaskTime=TimeSpan.FromSeconds( spent.TotalSeconds/pct );
 				totalTaskTime-=spent;
-				return string.Format( CultureInfo.InvariantCulture, "{0:00}:{1:00}:{2:00}", totalTaskTime.Hours, totalTaskTime.Minutes, totalTaskTime.Seconds );
+				return string.Format( CultureInfo.InvariantCulture, "{0:00}:{1:00}:{2:00}", (int) totalTaskTime.TotalHours, totalTaskTime.Minutes, totalTaskTime.Seconds );
 			}
 		}
 
