@@ -262,8 +262,10 @@ namespace EtiVo.Tests
 				Assert.Equal("From " + new DateTime(2027, 2, 1).ToShortDateString(), face.Value("AutoTivoList", 2, "Nova", 6));
 
 				string title = null;
+				Form edited = null;
 				face.Dialogs.Enqueue(dialog =>
 				{
+					edited = dialog;
 					title = dialog.EditAutoTivoTitleText.Text;
 					dialog.EditAutoTivoChannelText.Text = "24 WCNY";
 					dialog.EditAutoTivoCompleteDateEnd.Text = "1/31/2027";
@@ -282,6 +284,7 @@ namespace EtiVo.Tests
 					Thread.CurrentThread.CurrentCulture = culture;
 				}
 				Assert.Equal("Nova", title);
+				Assert.True(edited.IsDisposed);
 				face.Click("RefreshAutoTivoList");
 				Assert.Equal("From " + new DateTime(2027, 2, 1).ToShortDateString(), face.Value("AutoTivoList", 2, "Nova", 6));
 				Assert.Equal("24 WCNY", face.Value("AutoTivoList", 2, "Nova", 4));

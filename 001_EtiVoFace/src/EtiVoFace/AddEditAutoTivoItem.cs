@@ -37,6 +37,7 @@ namespace EtiVoFace {
                 EditAutoTivoEncoderBox.Items.Add(item.Name);
             if (EditAutoTivoEncoderBox.Items.Count > 0)
                 EditAutoTivoEncoderBox.Text = (string)EditAutoTivoEncoderBox.Items[0];
+            server.Dispose();
 
         }
         protected override void Dispose( bool disposing ) {

@@ -1941,6 +1941,8 @@ namespace EtiVoFace
                     UpdateAutoTivoList();
                 }
             }
+
+            newDialog.Dispose();
         }
 
         private void AutoTivoListDeleteButton_Click(object sender, PositionEventArgs e)
